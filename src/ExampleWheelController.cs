@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class ExampleWheelController : MonoBehaviour
+{
+    public float acceleration;
+    public Renderer motionVectorRenderer;
+
+    static class Uniforms
+    {
+        internal static readonly int _MotionAmount = Shader.PropertyToID("_MotionAmount");
+    }
+
+    Rigidbody m_Rigidbody;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        m_Rigidbody = GetComponent<Rigidbody>();
+        m_Rigidbody.maxAngularVelocity = 100.0f;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetKey(KeyCode.UpArrow))
+        {
+            m_Rigidbody.AddRelativeTorque(new Vector3(-1.0f * acceleration, 0.0f, 0.0f), ForceMode.Acceleration);
+        }
+        else if (Input.GetKey(KeyCode.DownArrow))
+        {
+            m_Rigidbody.AddRelativeTorque(new Vector3(1.0f * acceleration, 0.0f, 0.0f), ForceMode.Acceleration);
+        }
+
+        var value = -m_Rigidbody.angularVelocity.x / 100.0f;
+
+        if (motionVectorRenderer)
+        {
+            motionVectorRenderer.material.SetFloat(Uniforms._MotionAmount, Mathf.Clamp(value, -0.25f, 0.25f));
+        }
+
+    }
+}

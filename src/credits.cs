@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class credits : MonoBehaviour
+{
+    public void onClose()
+    {
+        SceneManager.LoadScene("MainMenu");
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class data : MonoBehaviour
+{
+    public void deleteMe()
+    {
+        gameObject.SetActive(false);
+    }
+}

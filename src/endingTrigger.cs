@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class endingTrigger : MonoBehaviour
+{
+    public GameObject cutsceneScript;
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.CompareTag("Player"))
+        {
+            cutsceneScript.GetComponent<ramArea>().isEnding();
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class enemy : MonoBehaviour
+{
+    private Transform Player;
+    public float distanceBeforeAttack;
+    public float distanceBetweenPlayer;
+    public float speed;
+    public int health;
+    private GameObject kato;
+    private Animator enemyAnim;
+    private float attackDelay = 1.2f;
+    private float canAttack;
+    public NavMeshAgent agent;
+
+    void Start()
+    {
+        Player = GameObject.FindGameObjectWithTag("Player").transform;
+        canAttack = 0;
+        kato = transform.GetChild(0).gameObject;
+        enemyAnim = kato.GetComponent<Animator>();
+    }
+
+    void Update()
+    {
+        if(!Player.GetChild(1).gameObject.GetComponent<playerController>().isCutscene)
+        {
+            agent.isStopped = false;
+            if (health <= 0)
+            {
+                agent.isStopped = true;
+                if (!enemyAnim.GetBool("die"))
+                    enemyAnim.SetBool("die", true);
+            }
+            else
+            {
+                Vector3 tempPlayerPos = new Vector3(Player.position.x, transform.position.y, Player.position.z);
+                if (Vector3.Distance(transform.position, Player.position) < distanceBetweenPlayer && Vector3.Distance(transform.position, Player.position) > distanceBeforeAttack)
+                {
+                    canAttack = 0;
+                    enemyAnim.SetBool("isWalking", true);
+                    agent.SetDestination(tempPlayerPos);
+                }
+                else if (Vector3.Distance(transform.position, Player.position) < distanceBeforeAttack)
+                {
+                    agent.isStopped = true;
+                    transform.LookAt(tempPlayerPos);
+                    enemyAnim.SetBool("isWalking", false);
+                    if (canAttack <= 0)
+                    {
+                        Debug.Log("attack!");
+                        canAttack = attackDelay;
+                        enemyAnim.SetTrigger("attack");
+                    }
+                    else
+                        canAttack -= Time.deltaTime;
+                }
+                else
+                {
+                    enemyAnim.SetBool("isWalking", false);
+                }
+            }
+        }
+        else
+        {
+            enemyAnim.ResetTrigger("attack");
+        }
+    }
+
+    private void OnTriggerEnter(Collider hit)
+    {
+        if(weaponCollisionDetector.attacking && hit.gameObject.CompareTag("weapon"))
+        {
+            health--;
+            Debug.Log("Enemy is hit!");
+        }
+    }
+}
