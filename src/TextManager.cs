@@ -90,6 +90,7 @@ public class TextManager : MonoBehaviour
     }
     public void startCoroutine()
     {
+        textDisplay.text = "";
         StartCoroutine("Type");
     }
     public void stopCoroutine()
