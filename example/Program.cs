@@ -53,8 +53,9 @@ SceneManager.sceneLoaded += scene =>
         manager.sentences = lines;
         manager.typingSpeed = 0.03f;
         fade = Make("transition", null, false);
-        fade.AddComponent<transition>().dialog = dialog;
-        fade.GetComponent<transition>().textMgr = manager.gameObject;
+        var step = fade.AddComponent<transition>();
+        step.dialog = dialog;
+        step.textMgr = manager.gameObject;
         Make("Introduction").AddComponent<Introduction>().transition = fade;
     }
 };
