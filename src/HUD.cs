@@ -63,7 +63,7 @@ public class Health
     public void decreaseHealth (int amount)
     {
         if(healthAmount >= 0)
-            healthAmount -= amount;
+            healthAmount = Mathf.Max(healthAmount - amount, 0);
     }
 
     public float getHealth()

@@ -58,6 +58,7 @@ public class enemy : MonoBehaviour
                 }
                 else
                 {
+                    agent.isStopped = true;
                     enemyAnim.SetBool("isWalking", false);
                 }
             }

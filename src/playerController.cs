@@ -117,7 +117,7 @@ public class playerController : MonoBehaviour
                     
                 
                 default:
-                    HuD.SetActive(true);
+                    HuD.SetActive(HUD.health.getHealth() > 0);
                     if(HuD.activeSelf)
                         if(isCutscene && HUD.health.getHealth() > 0)
                             isCutscene = false;

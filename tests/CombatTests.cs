@@ -41,6 +41,7 @@ public class CombatTests : Host
         bug.transform.position = new Vector3(20, 1, 0);
         Engine.Frame();
         Assert.False(Anim(body, "isWalking"));
+        Assert.True(bug.agent.isStopped);
 
         body.GetComponent<Animator>().SetTrigger("attack");
         controller.isCutscene = true;

@@ -71,21 +71,19 @@ public class PlayerTests : Host
     [Fact]
     public void DeathShowsTheDeathScreenWhoseButtonsReloadOrQuit()
     {
-        Level("CPUIntro");
-        TextManager.index = -1;
-        controller.isCutscene = false;
-        Engine.Frame();
+        Level("Arena");
         HUD.health.decreaseHealth(100);
         Engine.Frame();
         Assert.True(controller.isCutscene && Anim(player, "die"));
 
         player.SendMessage("showDeathScreen");
+        Engine.Frame();
         Assert.True(deathScreen.activeSelf);
         Assert.False(hud.activeSelf);
         EventSystem.current.currentSelectedGameObject = Make("continue");
         controller.deathScreenButtons();
         Assert.False(player);
-        Assert.Equal("CPUIntro", SceneManager.GetActiveScene().name);
+        Assert.Equal("Arena", SceneManager.GetActiveScene().name);
         EventSystem.current.currentSelectedGameObject = Make("quit");
         controller.deathScreenButtons();
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
@@ -132,5 +130,9 @@ public class PlayerTests : Host
         Assert.True(panel.GetComponent<AudioSource>().isPlaying);
         panel.SendMessage("closeThis");
         Assert.False(map.activeSelf);
+
+        HUD.health.decreaseHealth(95);
+        Engine.Frame();
+        Assert.Equal(0, mask.GetComponent<RectTransform>().sizeDelta.x);
     }
 }
