@@ -54,29 +54,29 @@ public class weaponCollisionDetector : MonoBehaviour
                     Vector2 temp = Mask.sizeDelta;
                     // Example: health 1 of max 2 with a 200-wide mask gives 1/2*200 = 100, so the
                     // bar is half width.
-                    temp.x = solveThisShit(enemyhealth,2,MaskWidth);
+                    temp.x = healthBarWidth(enemyhealth,2,MaskWidth);
                     Mask.sizeDelta = temp;
                     Debug.Log(enemyhealth + "/2*" + MaskWidth + " = " + temp.x);
-                    Debug.Log(solveThisShit(enemyhealth,2,MaskWidth));
+                    Debug.Log(healthBarWidth(enemyhealth,2,MaskWidth));
                 }
                 else if(other.gameObject.name.Contains("guard"))
                 {
                     enemyName.text = "Corrupted Guard";
                     Vector2 temp = Mask.sizeDelta;
                     // Example: health 6 of max 8 with a 200-wide mask gives 150.
-                    temp.x = solveThisShit(enemyhealth,8,MaskWidth);
+                    temp.x = healthBarWidth(enemyhealth,8,MaskWidth);
                     Mask.sizeDelta = temp;
                     Debug.Log(enemyhealth + "/8*" + MaskWidth + " = " + temp.x);
-                    Debug.Log(solveThisShit(enemyhealth,8,MaskWidth));
+                    Debug.Log(healthBarWidth(enemyhealth,8,MaskWidth));
                 }
             }
         }
         
     }
-    private float solveThisShit(int health, int maxhealth, float width)
+    private float healthBarWidth(int health, int maxhealth, float width)
     {
-        // Both values are cast to float first, because integer division would turn 1/2 into 0 and
+        // health is cast to float first, because integer division would turn 1/2 into 0 and
         // empty the bar.
-        return (((float)health / (float)maxhealth)*width);   
+        return (((float)health / maxhealth)*width);   
     }   
 }
