@@ -9,7 +9,7 @@ public class MainMenu : MonoBehaviour
     public GameObject transition;
     public Sprite[] music, sfx;
     private AudioSource[] sfxaud = new AudioSource[3];
-    private bool isMusicOn, isSFXOn;
+    private bool isMusicOff, isSFXOff;
     private AudioSource aud;
 
     void Start()
@@ -23,31 +23,31 @@ public class MainMenu : MonoBehaviour
 
     public void Onclick()
     {
-        GameObject buttons = EventSystem.current.currentSelectedGameObject;
+        GameObject button = EventSystem.current.currentSelectedGameObject;
 
-        switch (buttons.name)
+        switch (button.name)
         {
             case "Music":
-                if (isMusicOn)
+                if (isMusicOff)
                 {
                     aud.UnPause();
-                    buttons.transform.GetChild(0).GetComponent<Image>().sprite = music[0];
+                    button.transform.GetChild(0).GetComponent<Image>().sprite = music[0];
                 }
                 else
                 {
                     aud.Pause();
-                    buttons.transform.GetChild(0).GetComponent<Image>().sprite = music[1];
+                    button.transform.GetChild(0).GetComponent<Image>().sprite = music[1];
                 }
-                isMusicOn = !isMusicOn;
+                isMusicOff = !isMusicOff;
                 break;
             case "sfx":
-                if(isSFXOn)
+                if(isSFXOff)
                 {
                     foreach(AudioSource aud in sfxaud)
                     {
                         aud.playOnAwake = true;
                     }
-                    buttons.transform.GetChild(0).GetComponent<Image>().sprite = sfx[0];
+                    button.transform.GetChild(0).GetComponent<Image>().sprite = sfx[0];
                 }
                 else
                 {
@@ -55,9 +55,9 @@ public class MainMenu : MonoBehaviour
                     {
                         aud.playOnAwake = false;
                     }
-                    buttons.transform.GetChild(0).GetComponent<Image>().sprite = sfx[1];
+                    button.transform.GetChild(0).GetComponent<Image>().sprite = sfx[1];
                 }
-                isSFXOn = !isSFXOn;
+                isSFXOff = !isSFXOff;
                 break;
             case "newGame":
                 transition.SetActive(true);
@@ -71,7 +71,7 @@ public class MainMenu : MonoBehaviour
                 break;
         }
 
-        Debug.Log(isMusicOn + " " + isSFXOn);
+        Debug.Log(isMusicOff + " " + isSFXOff);
     }
 
 
