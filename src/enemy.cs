@@ -11,13 +11,13 @@ public class enemy : MonoBehaviour
     private GameObject kato;
     private Animator enemyAnim;
     private float attackDelay = 1.2f;
-    private float canAttack;
+    private float attackCooldown;
     public NavMeshAgent agent;
 
     void Start()
     {
         Player = GameObject.FindGameObjectWithTag("Player").transform;
-        canAttack = 0;
+        attackCooldown = 0;
         kato = transform.GetChild(0).gameObject;
         enemyAnim = kato.GetComponent<Animator>();
     }
@@ -38,7 +38,7 @@ public class enemy : MonoBehaviour
                 Vector3 tempPlayerPos = new Vector3(Player.position.x, transform.position.y, Player.position.z);
                 if (Vector3.Distance(transform.position, Player.position) < distanceBetweenPlayer && Vector3.Distance(transform.position, Player.position) > distanceBeforeAttack)
                 {
-                    canAttack = 0;
+                    attackCooldown = 0;
                     enemyAnim.SetBool("isWalking", true);
                     agent.SetDestination(tempPlayerPos);
                 }
@@ -47,14 +47,14 @@ public class enemy : MonoBehaviour
                     agent.isStopped = true;
                     transform.LookAt(tempPlayerPos);
                     enemyAnim.SetBool("isWalking", false);
-                    if (canAttack <= 0)
+                    if (attackCooldown <= 0)
                     {
                         Debug.Log("attack!");
-                        canAttack = attackDelay;
+                        attackCooldown = attackDelay;
                         enemyAnim.SetTrigger("attack");
                     }
                     else
-                        canAttack -= Time.deltaTime;
+                        attackCooldown -= Time.deltaTime;
                 }
                 else
                 {
