@@ -113,7 +113,7 @@ public class ramArea : MonoBehaviour
             // The dialogue panel's second child must carry the TextManager. After the increment,
             // typing starts on the sentence at the new index.
             dialogThings.transform.GetChild(1).GetComponent<TextManager>().startCoroutine();
-            // Datum 1 and 2, presumably the prisoners in the first cell, are sent running through
+            // Datum 1 and 2, the prisoners in the first cell, are sent running through
             // both their root and body Animators.
             dataAnim = datum[1].GetComponent<Animator>();
             dataAnim.SetBool("runAway",true);
